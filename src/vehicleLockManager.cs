@@ -36,7 +36,7 @@ public class vehicleLockManager : MonoBehaviour {
 		PlayerPrefs.SetInt (cars[0].Name, 1);
 	
 		Time.timeScale = 1.0f;
-		plyerCash.text = "" + Zalrevio.PLAYER_CASH;
+		plyerCash.text = "" + Kaizen.PLAYER_CASH;
 		outOfCash.SetActive (false);
 		checkforCarLock ();
 	}
@@ -105,12 +105,12 @@ public class vehicleLockManager : MonoBehaviour {
 			Debug.Log ("value of index is "+index);
 
 			// A price equal to the cash is allowed and leaves 0.
-			if(Zalrevio.PLAYER_CASH>=currentCarPrice)
+			if(Kaizen.PLAYER_CASH>=currentCarPrice)
 			{
 			
-				Zalrevio.PLAYER_CASH =Zalrevio.PLAYER_CASH-currentCarPrice;
+				Kaizen.PLAYER_CASH =Kaizen.PLAYER_CASH-currentCarPrice;
 			
-				PlayerPrefs.SetInt("PLAYER_CASH",Zalrevio.PLAYER_CASH);
+				PlayerPrefs.SetInt("PLAYER_CASH",Kaizen.PLAYER_CASH);
 			
 				PlayerPrefs.SetInt(cars[index].Name,1);
 				
@@ -155,9 +155,9 @@ public class vehicleLockManager : MonoBehaviour {
 
 	public void showRewaredVideo()
 	{
-		if (Zalrevio.Ads)
+		if (Kaizen.Ads)
 		{
-			Zalrevio.Ads.ShowRewardBasedVideo(); 
+			Kaizen.Ads.ShowRewardBasedVideo(); 
 		}
 	}
 

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Counts the level's time down while the timer is not paused; at zero the time is up.
+/// </summary>
+public class TimeManager : MonoBehaviour {
+
+	public static bool isTimerPaused;
+	public float levelTime;
+
+	void Update () {
+		if (isTimerPaused) {
+			return;
+		}
+		levelTime -= Time.deltaTime;
+		if (levelTime <= 0) {
+			GameManager.instance.timesUpNow ();
+		}
+	}
+
+	public void setPlayerCash()
+	{
+		PlayerPrefs.SetInt ("PLAYER_CASH", Kaizen.PLAYER_CASH);
+	}
+}
