@@ -34,11 +34,11 @@ public class TruckSwitchManager : MonoBehaviour {
 			break;
 		
 			case 1:
-			nowInP3();
+			nowInP2();
 			break;
 			
 			case 2:
-			nowInP4();
+			nowInP3();
 			break;
 			
 			case 3:
