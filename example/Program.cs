@@ -27,6 +27,7 @@ public static class Program
 		Engine.levels = new[] { "garage", "startMenu", "loading" };
 		Engine.build = scene => { if (scene == "garage") Garage(); else if (scene == "loading") Level(); };
 		Kaizen.Ads = new AdsManager();
+		Engine.objects.Clear();
 		return Run("load garage");
 	}
 

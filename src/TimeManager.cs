@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts the level's time down while the timer is not paused; at zero the time is up.
+/// Counts the level's time down in real time while the timer is not paused, as timeScale does not
+/// stop it; at zero the time is up.
 /// </summary>
 public class TimeManager : MonoBehaviour {
 
@@ -12,7 +13,7 @@ public class TimeManager : MonoBehaviour {
 		if (isTimerPaused) {
 			return;
 		}
-		levelTime -= Time.deltaTime;
+		levelTime -= Time.unscaledDeltaTime;
 		if (levelTime <= 0) {
 			GameManager.instance.timesUpNow ();
 		}

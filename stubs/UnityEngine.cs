@@ -89,6 +89,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			Time.unscaledDeltaTime = step;
 			Time.deltaTime = step * Time.timeScale;
 			foreach (var script in Scripts())
 				if (script.enabled && script.gameObject.activeInHierarchy)
@@ -136,7 +137,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float timeScale = 1, deltaTime;
+		public static float timeScale = 1, deltaTime, unscaledDeltaTime;
 	}
 
 	public record WaitForSeconds(float seconds);
