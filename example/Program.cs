@@ -58,7 +58,8 @@ public static class Program
 					Console.WriteLine($"{pref.Key} = {pref.Value}");
 				return;
 			default:
-				var script = Engine.objects.SelectMany(o => o.components).First(c => c.GetType().GetMethod(word[0]) != null);
+				var script = Engine.objects.SelectMany(o => o.components).FirstOrDefault(c => c.GetType().GetMethod(word[0]) != null)
+					?? throw new ArgumentException("no script in this scene has " + word[0]);
 				script.GetType().GetMethod(word[0]).Invoke(script, word.Skip(1).Select(n => (object)int.Parse(n)).ToArray());
 				break;
 		}
