@@ -5,7 +5,7 @@ public class EnableCheckPoints : MonoBehaviour {
 public GameObject[] levelsContent;
 	private GameObject currLevelContent;
 	private int count;
-	private int counter2;
+	private int currCheckPoint;
 
 	void Start () {
 	
@@ -21,14 +21,14 @@ public GameObject[] levelsContent;
 
 		// The current checkpoint turning inactive counts as reached. The next child is then shown
 		// and every other one hidden. This stops at the last child.
-		if(!currLevelContent.transform.GetChild(counter2).gameObject.activeInHierarchy && counter2 < count - 1)
+		if(!currLevelContent.transform.GetChild(currCheckPoint).gameObject.activeInHierarchy && currCheckPoint < count - 1)
 		{
-		counter2++;	
-			currLevelContent.transform.GetChild(counter2).gameObject.SetActive(true);
+		currCheckPoint++;	
+			currLevelContent.transform.GetChild(currCheckPoint).gameObject.SetActive(true);
 
 			for(int i = 0; i < count; i++)
 			{
-				if(i == counter2)
+				if(i == currCheckPoint)
 				{
 					continue;
 				}
