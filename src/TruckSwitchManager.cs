@@ -24,10 +24,10 @@ public class TruckSwitchManager : MonoBehaviour {
 		CarCam.SetActive (true);
 	}
 
-	public void switchManager(int levelNumber)
+	public void switchManager(int truckNumber)
 	{
 		// Values outside 0 to 4 match no case, and all trucks stay as placed.
-		switch (levelNumber) 
+		switch (truckNumber) 
 		{
 			case 0:
 			nowInP1();
