@@ -3,11 +3,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Drives the example's scenes with the player's commands. One class, so the tests run one at a time.</summary>
-public class JobTests
+public class GameTests
 {
 	string screen;
 
-	public JobTests()
+	public GameTests()
 	{
 		PlayerPrefs.saved.Clear();
 		Kaizen.PLAYER_CASH = 0;
